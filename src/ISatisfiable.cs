@@ -1,0 +1,6 @@
+/// <summary>
+/// Reports whether a condition currently holds.
+/// </summary>
+public interface ISatisfiable {
+	bool isSatisfied ();
+}
