@@ -52,7 +52,7 @@ public abstract class CodeController : MonoBehaviour {
     public virtual void removeInstruction(CodeBlockDraggable instructionPanel) {
         // Ends the drag before destroying, so currentDraggable never points at a destroyed block.
         notifyDragEnd(instructionPanel);
-        removeInstructionFromList(instructionPanel);
+        removeInstructionFromList((Instruction)instructionPanel);
         Destroy(instructionPanel.gameObject);
     }
     
@@ -116,10 +116,11 @@ public abstract class CodeController : MonoBehaviour {
     
     public virtual void notifyDragEnd(CodeBlockDraggable draggable) {
         // Ends from a draggable other than the tracked one are ignored. This also leaves the
-        // insertion index in place.
+        // insertion index in place. A panel left after the drag sends no exit, so it is forgotten.
         if (currentDraggable == draggable) {
             currentDraggable = null;
             currentAddIndex = STARTING_INDEX;
+            currentDraggedOverPanel = null;
         }
     }
     

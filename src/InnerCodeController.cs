@@ -19,9 +19,8 @@ public class InnerCodeController : CodeController
     public override void notifyDragStart(CodeBlockDraggable draggable)
     {
         base.notifyDragStart(draggable);
-        // This branch runs only when the base call left currentDraggable null, so the GetComponent
-        // call below dereferences a null reference.
-        if (currentDraggable == null)
+        // A value instruction leaving this slot no longer counts for the editor's value names.
+        if (currentDraggable != null)
         {
             Instruction instruction = currentDraggable.GetComponent<Instruction>();
             if (instruction is ValueInstruction)

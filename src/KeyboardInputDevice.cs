@@ -15,6 +15,7 @@ public class KeyboardInputDevice : InputDevice
     {
         verticalPercentage = Input.GetAxis("Vertical");
         horizontalPercentage = Input.GetAxis("Horizontal");
+        primaryWeaponFired = Input.GetButton("Fire1");
     }
 
     public override float getForwardPercentage()
