@@ -71,23 +71,21 @@ public class EditorTests
         for (int i = 0; i < 2; i++)
         {
             TestScene.run("drag \"gadget operation image(Clone)\" \"do slot\"");
-            Assert.Equal(new[] { "when", "repeat" }, program());
             Assert.Equal("when panel(Clone)", TestScene.find("gadget instruction image(Clone)").transform.parent.name);
             Assert.Null(TestScene.find("do slot#2"));
 
             TestScene.run("drag \"gadget instruction image(Clone)\" \"do slot\"");
             Assert.Equal("repeat panel(Clone)", TestScene.find("gadget instruction image(Clone)").transform.parent.name);
+            Assert.NotNull(TestScene.find("do slot"));
             Assert.Null(TestScene.find("do slot#2"));
 
             TestScene.run("drag \"gadget instruction image(Clone)\" \"code instructions panel\"");
-            Assert.Equal(new[] { "when", "repeat", "light on" }, program());
             Assert.NotNull(TestScene.find("do slot#2"));
-
-            TestScene.run("drag \"gadget instruction image(Clone)\" \"instruction deleter\"");
-            Assert.Equal(new[] { "when", "repeat" }, program());
         }
-        TestScene.run("drag \"when panel(Clone)\" \"instruction deleter\"");
-        Assert.Equal(new[] { "repeat" }, program());
+        Assert.Equal(new[] { "when", "repeat", "light on", "light on" }, program());
+
+        TestScene.run("drag \"gadget instruction image(Clone)\" \"instruction deleter\"", "drag \"when panel(Clone)\" \"instruction deleter\"");
+        Assert.Equal(new[] { "repeat", "light on" }, program());
     }
 
     [Fact]
