@@ -4,7 +4,6 @@
  * stand-in's console host, which reads commands from standard input.
  */
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
