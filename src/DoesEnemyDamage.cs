@@ -36,7 +36,7 @@ public abstract class DoesEnemyDamage : Weapon
         // in one swing.
         if (enemy && !attackedCharacters.Contains(enemy))
         {
-            CharacterAnimatorBase characterAnimator = host.getCharacterAnimator();
+            CharacterAnimatorBase characterAnimator = owner.getCharacterAnimator();
 
             // Contact only counts while the host is mid attack, so touching an enemy while idle
             // does nothing.

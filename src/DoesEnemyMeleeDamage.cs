@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Like DoesEnemyDamage but uses owner and skips the owner's own colliders.
+/// Like DoesEnemyDamage but skips the owner's own colliders.
 /// </summary>
 public class DoesEnemyMeleeDamage : Weapon
 {

@@ -10,13 +10,27 @@ public class CombatTests
     /// A new game with the first enemy standing just in front of the player, inside the weapon's
     /// reach but not touching the player.
     /// </summary>
-    private static Enemy enemyInFront()
+    private static Enemy enemyInFront(bool club = false)
     {
         TestScene.start();
+        if (club)
+        {
+            GameObject weapon = ((GameObject)Resources.Load("character 1")).transform.GetChild(0).gameObject;
+            Object.Destroy(weapon.GetComponent<DoesEnemyMeleeDamage>());
+            weapon.AddComponent<Club>().attackDamage = 25;
+            TestScene.run("wait 0.02");
+        }
         TestScene.run("click \"start button\"");
         Enemy enemy = TestScene.find("enemy(Clone)").GetComponent<Enemy>();
         enemy.transform.position = TestScene.find("character 1(Clone)").transform.position + new Vector3(0, 0, 1.5f);
         return enemy;
+    }
+
+    /// <summary>
+    /// A weapon of the game's other kind, which reaches its wielder through the owner it is given.
+    /// </summary>
+    private class Club : DoesEnemyDamage
+    {
     }
 
     private static float health(Enemy enemy)
@@ -36,6 +50,14 @@ public class CombatTests
 
         TestScene.run("hold Fire1 1", "wait 0.6", "hold Fire1 0", "wait 1");
         Assert.Equal(25, health(enemy));
+    }
+
+    [Fact]
+    public void aDoesEnemyDamageWeaponHitsThroughItsOwner()
+    {
+        Enemy enemy = enemyInFront(true);
+        TestScene.run("wait 1", "hold Fire1 1", "wait 0.1", "hold Fire1 0", "wait 1");
+        Assert.Equal(75, health(enemy));
     }
 
     [Fact]
