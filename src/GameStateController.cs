@@ -71,7 +71,7 @@ public class GameStateController : MonoBehaviour
         if (hasSavedGame())
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(getSaveGameFilename(), FileMode.Open);
+            using FileStream file = File.Open(getSaveGameFilename(), FileMode.Open);
 
             GameState gameState = (GameState)bf.Deserialize(file);
             file.Close();

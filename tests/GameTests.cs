@@ -213,6 +213,16 @@ public class GameTests
     }
 
     [Fact]
+    public void aCorruptSaveIsReplacedByTheNextSave()
+    {
+        TestScene.reset();
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "save_game.sav"), "not a save");
+        typeof(Program).GetMethod("buildScene").Invoke(null, null);
+        TestScene.run("wait 0.02", "click \"start button\"", "key Escape", "click \"save and exit button\"", "wait 0.5");
+        Assert.NotNull(TestScene.find("load button"));
+    }
+
+    [Fact]
     public void deadPlayerSeesTheDeathMenuWhoseExitLeavesTheWorld()
     {
         TestScene.reset();
