@@ -28,8 +28,8 @@ public class ScriptEngine
         // Variables are reset on every run, so values never leak between runs or between gadgets.
         Context.get().clear();
         Context.get().setGadget(gadget);
-        // An empty program returns false, which test reports as taking too long.
-        bool executeTimeLeft = false;
+        // An empty program reaches its end at once, so it returns true.
+        bool executeTimeLeft = true;
         Stopwatch stopwatch = new Stopwatch();
         stopwatch.Start();
 

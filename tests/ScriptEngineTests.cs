@@ -112,10 +112,10 @@ public class ScriptEngineTests
     }
 
     [Fact]
-    public void emptyProgramTookTooLong()
+    public void emptyProgramWorks()
     {
         TestScene.reset();
-        Assert.Equal("Your program took too long!", test());
+        Assert.Equal("Your program works!", test());
     }
 
     [Fact]
