@@ -36,6 +36,7 @@ public class ValueDropSupport : MonoBehaviour, IDropHandler
             }
             
             addValueInstance(gameObject);
+            notifyOwnerOfDrop();
         }
     }
 
