@@ -25,12 +25,12 @@ public abstract class Weapon : MonoBehaviour
     }
 
     /// <summary>
-    /// Colliders are added, never removed, so switching owners keeps the old owner's colliders
-    /// ignored.
+    /// Switching owners forgets the old owner's colliders, so the new wielder can hit the old one.
     /// </summary>
     public void setOwner (Character owner)
 	{
 		this.owner = owner;
+		ownerColliders.Clear ();
 		if (owner) {
 			Collider[] Colliders = owner.gameObject.GetComponentsInChildren<Collider> ();
 			foreach (Collider collider in Colliders) {
