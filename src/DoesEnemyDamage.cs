@@ -10,8 +10,6 @@ public abstract class DoesEnemyDamage : Weapon
 
 	private System.Collections.Generic.List<Character> attackedCharacters = new System.Collections.Generic.List<Character> ();
 
-    private Character host;
-
     protected virtual void OnTriggerEnter(Collider other)
     {
         recordDamage(other);
@@ -38,7 +36,7 @@ public abstract class DoesEnemyDamage : Weapon
         {
             CharacterAnimatorBase characterAnimator = owner.getCharacterAnimator();
 
-            // Contact only counts while the host is mid attack, so touching an enemy while idle
+            // Contact only counts while the owner is mid attack, so touching an enemy while idle
             // does nothing.
             if (characterAnimator.isAttacking())
             {
