@@ -89,7 +89,7 @@ public class GameStateController : MonoBehaviour
 
     public bool hasValidSavedGame()
     {
-        return (hasSavedGame() && loadWorld().versionNumber == 5);
+        return (hasSavedGame() && loadWorld().versionNumber == GameState.CURRENT_VERSION);
     }
 
     public void addPlayerState(string tag, float x, float y, float z)
