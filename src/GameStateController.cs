@@ -136,16 +136,16 @@ public class GameStateController : MonoBehaviour
 
     private PlayerState createPlayerState(string tag, float x, float y, float z)
     {
-        GameObject go1 = (GameObject)Resources.Load(tag);
-        GameObject go2 = (GameObject)Instantiate(go1);
+        GameObject playerPrefab = (GameObject)Resources.Load(tag);
+        GameObject playerObject = (GameObject)Instantiate(playerPrefab);
 
-        PlayerController pc = go2.GetComponent<PlayerController>();
-        PlayerState playerState = (PlayerState)pc.getState();
+        PlayerController playerController = playerObject.GetComponent<PlayerController>();
+        PlayerState playerState = (PlayerState)playerController.getState();
 
         setWorldObjectStatePosition(playerState, tag, x, y, z);
 
-        go2.SetActive(false);
-        Destroy(go2);
+        playerObject.SetActive(false);
+        Destroy(playerObject);
 
         return playerState;
     }
