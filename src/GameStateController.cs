@@ -137,7 +137,7 @@ public class GameStateController : MonoBehaviour
     private PlayerState createPlayerState(string tag, float x, float y, float z)
     {
         GameObject playerPrefab = (GameObject)Resources.Load(tag);
-        GameObject playerObject = (GameObject)Instantiate(playerPrefab);
+        GameObject playerObject = Instantiate(playerPrefab);
 
         PlayerController playerController = playerObject.GetComponent<PlayerController>();
         PlayerState playerState = (PlayerState)playerController.getState();

@@ -35,7 +35,7 @@ public class InstructionPanelFactory : MonoBehaviour
     {
         // Tags double as Resources paths; a tag with no matching prefab makes Instantiate fail.
         GameObject gameObjectPrefab = (GameObject)Resources.Load(tag);
-        GameObject gameObject = (GameObject)Instantiate(gameObjectPrefab);
+        GameObject gameObject = Instantiate(gameObjectPrefab);
         Instruction instruction = gameObject.GetComponent<Instruction>();
         // Records the prefab path on the instance so saved states can find it again.
         instruction.tag = tag;

@@ -23,7 +23,7 @@ public class Operation : CodeBlockDraggable {
         GameObject gameObjectPrefab = (GameObject)Resources.Load(this.gameObject.tag);
         // The prefab is loaded by this object's tag and placed at the palette item's position so
         // the ghost starts under the pointer.
-        GameObject gameObject = (GameObject)Instantiate(gameObjectPrefab, this.gameObject.transform.position, this.gameObject.transform.rotation);
+        GameObject gameObject = Instantiate(gameObjectPrefab, this.gameObject.transform.position, this.gameObject.transform.rotation);
         Operation operation = gameObject.GetComponent<Operation>();
 
         if (text && operation.text)

@@ -66,7 +66,7 @@ public class TimeOfDayController : MonoBehaviour
         this.gameState = gameState;
         // The rotation is rebuilt absolutely from saved time, so repeated calls do not accumulate;
         // t=150 of 600 gives 90°.
-        float rotateAmount = gameState.currentTime / (float) totalDaySeconds * 360.0f;
+        float rotateAmount = gameState.currentTime / totalDaySeconds * 360.0f;
         directionalLight.transform.rotation = initialRotation;
         directionalLight.transform.Rotate(rotationVector, rotateAmount);
     }

@@ -43,7 +43,7 @@ public class ValueDropSupport : MonoBehaviour, IDropHandler
     private GameObject createValueInstance(int value, string valueName)
     {
         GameObject gameObjectPrefab = (GameObject)Resources.Load(VALUE_INSTANCE_IMAGE_TAG);
-        GameObject gameObject = (GameObject)Instantiate(gameObjectPrefab);
+        GameObject gameObject = Instantiate(gameObjectPrefab);
         ValueInstance valueInstance = gameObject.GetComponent<ValueInstance>();
         valueInstance.value = value;
         valueInstance.setValueName(valueName);

@@ -22,7 +22,7 @@ public class ValueType : Draggable
     protected override Draggable getDragObject()
     {
         // Clones this object, so value and valueName carry over to the ghost.
-        GameObject gameObject = (GameObject)Instantiate(this.gameObject, this.gameObject.transform.position, this.gameObject.transform.rotation);
+        GameObject gameObject = Instantiate(this.gameObject, this.gameObject.transform.position, this.gameObject.transform.rotation);
         LayoutElement layoutElement = this.gameObject.GetComponent<LayoutElement>();
         RectTransform rectTransform = gameObject.GetComponent<RectTransform>();
         // A free-floating clone has no layout group, so the size comes from the source's layout
