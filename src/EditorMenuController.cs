@@ -129,8 +129,7 @@ public class EditorMenuController : MonoBehaviour {
         {
             // The button is interactable only when the editor reports a valid program; while the
             // panel is hidden, the button keeps its last setting.
-            bool noInstructionsInProgram = CodeEditorController.get().isValidProgram();
-            testButton.interactable = noInstructionsInProgram;
+            testButton.interactable = CodeEditorController.get().isValidProgram();
         }
     }
 }
