@@ -135,20 +135,20 @@ public abstract class CodeController : MonoBehaviour {
     public virtual void enteredDropSupport(OperationDropSupport operationDropSupport, PointerEventData eventData) {
         // Only code blocks are claimed. Other draggables crossing a drop support are ignored.
         if (eventData.pointerDrag && Draggable.getCurrentDraggable() is CodeBlockDraggable) {
-            CodeBlockDraggable scopedDraggable = (CodeBlockDraggable) Draggable.getCurrentDraggable();
-            if (scopedDraggable) {
+            CodeBlockDraggable codeBlockDraggable = (CodeBlockDraggable) Draggable.getCurrentDraggable();
+            if (codeBlockDraggable) {
                 // Points the block at this controller, so later drag callbacks come here.
-                scopedDraggable.setCodeController(this);
-                notifyDragStart(scopedDraggable);
+                codeBlockDraggable.setCodeController(this);
+                notifyDragStart(codeBlockDraggable);
             }
         }
     }
     
     public virtual void exitedDropSupport(OperationDropSupport operationDropSupport, PointerEventData eventData) {
         if (eventData.pointerDrag && Draggable.getCurrentDraggable() is CodeBlockDraggable) {
-            CodeBlockDraggable scopedDraggable = (CodeBlockDraggable) Draggable.getCurrentDraggable();
-            if (scopedDraggable) {
-                notifyDragEnd(scopedDraggable);
+            CodeBlockDraggable codeBlockDraggable = (CodeBlockDraggable) Draggable.getCurrentDraggable();
+            if (codeBlockDraggable) {
+                notifyDragEnd(codeBlockDraggable);
             }
         }
     }

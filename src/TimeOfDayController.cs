@@ -97,8 +97,8 @@ public class TimeOfDayController : MonoBehaviour
         int minutes = (int) (hourRatio * 60.0f);
 
         // Pads the minutes to two digits; hours are not padded.
-        string onesMinute = (minutes < 10 ? "0" : string.Empty) + minutes;
+        string minutesText = (minutes < 10 ? "0" : string.Empty) + minutes;
 
-        return hours + ":" + onesMinute;
+        return hours + ":" + minutesText;
     }
 }

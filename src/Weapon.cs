@@ -32,8 +32,8 @@ public abstract class Weapon : MonoBehaviour
 		this.owner = owner;
 		ownerColliders.Clear ();
 		if (owner) {
-			Collider[] Colliders = owner.gameObject.GetComponentsInChildren<Collider> ();
-			foreach (Collider collider in Colliders) {
+			Collider[] colliders = owner.gameObject.GetComponentsInChildren<Collider> ();
+			foreach (Collider collider in colliders) {
 				ownerColliders.Add(collider);
 			}
 		}
