@@ -74,7 +74,6 @@ public class GameStateController : MonoBehaviour
             using FileStream file = File.Open(getSaveGameFilename(), FileMode.Open);
 
             GameState gameState = (GameState)bf.Deserialize(file);
-            file.Close();
 
             return gameState;
         }
